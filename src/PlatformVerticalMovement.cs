@@ -1,0 +1,40 @@
+using UnityEngine;
+
+public class PlatformVerticalMovement : MonoBehaviour
+{
+    [SerializeField]
+    private float platformSpeed;
+
+    [SerializeField]
+    private float platformVerticalDistance;
+
+    bool moveDown;
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        // Bounds are world y positions around zero, not offsets from the start point.
+        if (transform.position.y > platformVerticalDistance)
+        {
+            moveDown = false;
+        }
+
+        if (transform.position.y < -platformVerticalDistance)
+        {
+            moveDown = true;
+        }
+
+        // When moveDown is true y increases, so the flag name is the reverse of the direction
+        // moved.
+        if(moveDown)
+            transform.position = new Vector3(transform.position.x, transform.position.y + platformSpeed * Time.deltaTime, transform.position.z);
+        else
+            transform.position = new Vector3(transform.position.x, transform.position.y - platformSpeed * Time.deltaTime, transform.position.z);
+    }
+}
