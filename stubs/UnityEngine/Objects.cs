@@ -57,6 +57,9 @@ namespace UnityEngine
             return value;
         }
 
+        /// <summary>The components of that type on the running scene's active objects.</summary>
+        public static T[] FindObjectsOfType<T>() where T : Component => Engine.Running().OfType<T>().ToArray();
+
         /// <summary>Removes the object at the end of the frame in which t seconds have passed.</summary>
         public static void Destroy(Object obj, float t = 0f)
         {

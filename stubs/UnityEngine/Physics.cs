@@ -92,8 +92,7 @@ namespace UnityEngine
 
         public static Vector3 gravity = new Vector3(0, -9.81f, 0);
 
-        static List<Collider> Live() =>
-            Engine.objects.Where(g => g.InScene && g.activeInHierarchy).SelectMany(g => g.components.OfType<Collider>()).Where(c => c.enabled).ToList();
+        static List<Collider> Live() => Engine.Running().OfType<Collider>().Where(c => c.enabled).ToList();
 
         /// <summary>The nearest collider on a layer in the mask that the ray meets within maxDistance; a ray that starts inside a collider does not meet it.</summary>
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask = ~0)
@@ -136,7 +135,7 @@ namespace UnityEngine
         internal static void Step(float deltaTime)
         {
             List<Collider> colliders = Live();
-            foreach (Rigidbody body in Engine.objects.Where(g => g.InScene && g.activeInHierarchy).SelectMany(g => g.components.OfType<Rigidbody>()).ToList())
+            foreach (Rigidbody body in Engine.Running().OfType<Rigidbody>())
             {
                 Collider own = colliders.FirstOrDefault(c => c.gameObject == body.gameObject && !c.isTrigger);
                 float bottomBefore = own == null ? 0 : own.bounds.min.y;
