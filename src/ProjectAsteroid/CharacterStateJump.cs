@@ -62,6 +62,7 @@ namespace ProjectAsteroid
         public override void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
         {
             VariableAssignment();
+            JumpPressedHeight();
             // This overwrites the grounded value that VariableAssignment has just read, so in this
             // state grounded is always false after this line.
             grounded = false;

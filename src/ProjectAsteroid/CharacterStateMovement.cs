@@ -110,6 +110,7 @@ namespace ProjectAsteroid {
                     // Translate moves in the player's local space, so the directions follow the
                     // player's facing. The distance covered is movementSpeed per second.
                     player.transform.Translate(Vector3.forward * movementSpeed * Time.deltaTime);
+                    animator.SetBool(CharacterStateEnum.MoveForward.ToString(), true);
                     animator.SetBool(CharacterStateEnum.MoveBack.ToString(), false);
                     animator.SetBool(CharacterStateEnum.MoveRight.ToString(), false);
                     animator.SetBool(CharacterStateEnum.MoveLeft.ToString(), false);
@@ -118,6 +119,7 @@ namespace ProjectAsteroid {
                 if (moveBack && !moveLeft && !moveRight)
                 {
                     player.transform.Translate(Vector3.back * movementSpeed * Time.deltaTime);
+                    animator.SetBool(CharacterStateEnum.MoveBack.ToString(), true);
                     animator.SetBool(CharacterStateEnum.MoveForward.ToString(), false);
                     animator.SetBool(CharacterStateEnum.MoveRight.ToString(), false);
                     animator.SetBool(CharacterStateEnum.MoveLeft.ToString(), false);
@@ -126,6 +128,7 @@ namespace ProjectAsteroid {
                 if (moveRight && !moveForward && !moveBack)
                 {
                     player.transform.Translate(Vector3.right * movementSpeed * Time.deltaTime);
+                    animator.SetBool(CharacterStateEnum.MoveRight.ToString(), true);
                     animator.SetBool(CharacterStateEnum.MoveBack.ToString(), false);
                     animator.SetBool(CharacterStateEnum.MoveForward.ToString(), false);
                     animator.SetBool(CharacterStateEnum.MoveLeft.ToString(), false);
@@ -134,6 +137,7 @@ namespace ProjectAsteroid {
                 if (moveLeft && !moveForward && !moveBack)
                 {
                     player.transform.Translate(Vector3.left * movementSpeed * Time.deltaTime);
+                    animator.SetBool(CharacterStateEnum.MoveLeft.ToString(), true);
                     animator.SetBool(CharacterStateEnum.MoveBack.ToString(), false);
                     animator.SetBool(CharacterStateEnum.MoveRight.ToString(), false);
                     animator.SetBool(CharacterStateEnum.MoveForward.ToString(), false);
