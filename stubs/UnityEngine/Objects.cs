@@ -3,6 +3,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -24,7 +25,7 @@ namespace UnityEngine
                     map[o] = o.MemberwiseClone();
             foreach (Object copy in map.Values)
                 for (Type type = copy.GetType(); type != null; type = type.BaseType)
-                    foreach (var field in type.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
+                    foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                         field.SetValue(copy, CopyValue(field.GetValue(copy), map));
 
             var root = (GameObject)map[original];
