@@ -10,6 +10,8 @@ namespace UnityEngine
 
         public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
 
+        public float this[int index] => index == 0 ? x : index == 1 ? y : z;
+
         internal N.Vector3 Num => new N.Vector3(x, y, z);
         internal static Vector3 From(N.Vector3 v) => new Vector3(v.X, v.Y, v.Z);
 

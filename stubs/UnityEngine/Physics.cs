@@ -102,13 +102,10 @@ namespace UnityEngine
             foreach (Collider c in Live().Where(c => (layerMask & (1 << c.gameObject.layer)) != 0))
             {
                 float near = float.NegativeInfinity, far = float.PositiveInfinity;
-                Vector3 min = c.bounds.min, max = c.bounds.max;
+                Bounds box = c.bounds;
                 for (int axis = 0; axis < 3; axis++)
                 {
-                    float o = axis == 0 ? origin.x : axis == 1 ? origin.y : origin.z;
-                    float dir = axis == 0 ? d.x : axis == 1 ? d.y : d.z;
-                    float lo = axis == 0 ? min.x : axis == 1 ? min.y : min.z;
-                    float hi = axis == 0 ? max.x : axis == 1 ? max.y : max.z;
+                    float o = origin[axis], dir = d[axis], lo = box.min[axis], hi = box.max[axis];
                     if (dir == 0)
                     {
                         if (o < lo || o > hi) far = float.NegativeInfinity;
