@@ -40,7 +40,7 @@ namespace ProjectAsteroid.Example
         {
             var actions = Asset<CharacterActionsData>(("groundDistance", 0.3f), ("ceilingDistance", 0.5f),
                 ("cameraYAxisPositiveClamp", 60f), ("cameraYAxisNegativeClamp", -30f), ("playerSpeedRotation", 10f), ("rotationSpeed", 2f),
-                ("moveSpeed", 5f), ("jumpForce", 6f), ("lowJumpMultiplier", 2f), ("jumpAirControl", 0.1f), ("currentJumps", 2), ("maxJumps", 2));
+                ("moveSpeed", 5f), ("jumpForce", 6f), ("lowJumpMultiplier", 2f), ("jumpAirControl", 6f), ("currentJumps", 2), ("maxJumps", 2));
             var abilities = Asset<CharacterAbilities>(("slideUnlocked", true), ("sliderActionTimer", 0.5f), ("slideForce", 20f),
                 ("maxNumPlatform", 2), ("currentNumPlatform", 2));
             var stats = Asset<CharacterStats>(("health", 100));

@@ -10,7 +10,7 @@ namespace ProjectAsteroid.Tests
     {
         readonly CharacterActionsData actions = Asset<CharacterActionsData>(("groundDistance", 0.3f), ("ceilingDistance", 0.5f),
             ("cameraYAxisPositiveClamp", 60f), ("cameraYAxisNegativeClamp", -30f), ("playerSpeedRotation", 10f), ("rotationSpeed", 1f),
-            ("moveSpeed", 5f), ("jumpForce", 6f), ("lowJumpMultiplier", 2f), ("jumpAirControl", 0.1f), ("currentJumps", 2), ("maxJumps", 2));
+            ("moveSpeed", 5f), ("jumpForce", 6f), ("lowJumpMultiplier", 2f), ("jumpAirControl", 6f), ("currentJumps", 2), ("maxJumps", 2));
         readonly CharacterAbilities abilities = Asset<CharacterAbilities>(("slideUnlocked", true), ("sliderActionTimer", 0.5f),
             ("slideForce", 20f), ("maxNumPlatform", 2), ("currentNumPlatform", 0));
         readonly CharacterStats stats = Asset<CharacterStats>(("health", 40));
@@ -131,7 +131,7 @@ namespace ProjectAsteroid.Tests
                 ("layerMaskGround", (LayerMask)(1 << GroundLayer)), ("characterActions", actions));
             Run(1);
             Assert.Equal(16, rayCast.bottomSpheres.Count);
-            Assert.Equal(7, rayCast.topSpheres.Count);
+            Assert.Equal(8, rayCast.topSpheres.Count);
             Assert.True(actions.IsGrounded);
             Assert.False(actions.IsCeiling);
 
@@ -277,6 +277,8 @@ namespace ProjectAsteroid.Tests
             Assert.True(animator.GetBool("Crouching"));
             Assert.InRange(body.velocity.z, 0.09f, 0.11f);
             Assert.False(animator.GetBool("Falling"));
+            Engine.Step(2 * Frame);
+            Assert.Equal(0.3f, body.velocity.z, 0.001f);
 
             Run(40);
             Assert.True(animator.GetBool("Falling"));
@@ -407,6 +409,7 @@ namespace ProjectAsteroid.Tests
             Assert.Equal(3, RunCounting(60, shots));
             Assert.Equal(10, RunCounting(330, shots));
             Assert.Equal(11, RunCounting(30, shots));
+            Assert.Equal(20, RunCounting(300, shots));
         }
     }
 }

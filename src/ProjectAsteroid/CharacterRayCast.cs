@@ -51,8 +51,7 @@ namespace ProjectAsteroid
 
             // Puts the spheres in a list so they can be accessed and modified.
             BottomList(bottomFront, bottomBack, bottomLeft, bottomRight);
-            // Top front is not listed, so it is parented but never ray cast.
-            TopList(topBack, topLeft, topRight);
+            TopList(topFront, topBack, topLeft, topRight);
 
             // Sets the Bottom colliders magnitude
             BottomSpheresMagnitude(bottomFront, bottomBack, bottomLeft, bottomRight, out float bottomBackFront, out float bottomLeftRight);
@@ -149,11 +148,13 @@ namespace ProjectAsteroid
         /// <summary>
         /// Adds the spheres on the top of the characters collider to a list
         /// </summary>
+        /// <param name="topFront"></param>
         /// <param name="topBack"></param>
         /// <param name="topLeft"></param>
         /// <param name="topRight"></param>
-        private void TopList(GameObject topBack, GameObject topLeft, GameObject topRight)
+        private void TopList(GameObject topFront, GameObject topBack, GameObject topLeft, GameObject topRight)
         {
+            topSpheres.Add(topFront);
             topSpheres.Add(topBack);
             topSpheres.Add(topLeft);
             topSpheres.Add(topRight);

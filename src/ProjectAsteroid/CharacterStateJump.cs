@@ -66,9 +66,8 @@ namespace ProjectAsteroid
             // This overwrites the grounded value that VariableAssignment has just read, so in this
             // state grounded is always false after this line.
             grounded = false;
-            // Each held direction adds an Impulse every frame, so the air push grows with frame
-            // rate. For example, an airControl of 0.1 at 60 fps adds 6 units of momentum each
-            // second.
+            // Each held direction adds an Impulse scaled by the frame time, so an airControl of 6
+            // adds 6 units of momentum each second at any frame rate.
             JumpAirControll();
             FallingPlayer(animator);
 
@@ -90,7 +89,7 @@ namespace ProjectAsteroid
         {
             if (moveForward)
             {
-                rigidbody.AddForce(rigidbody.transform.forward * airControl, ForceMode.Impulse);
+                rigidbody.AddForce(rigidbody.transform.forward * airControl * Time.deltaTime, ForceMode.Impulse);
             }
 
             else if (moveForward == false)
@@ -100,7 +99,7 @@ namespace ProjectAsteroid
 
             if (moveBack)
             {
-                rigidbody.AddForce(-rigidbody.transform.forward * airControl, ForceMode.Impulse);
+                rigidbody.AddForce(-rigidbody.transform.forward * airControl * Time.deltaTime, ForceMode.Impulse);
             }
 
             else if (moveBack == false)
@@ -111,7 +110,7 @@ namespace ProjectAsteroid
 
             if (moveLeft)
             {
-                rigidbody.AddForce(-rigidbody.transform.right * airControl, ForceMode.Impulse);
+                rigidbody.AddForce(-rigidbody.transform.right * airControl * Time.deltaTime, ForceMode.Impulse);
             }
 
             else if (moveLeft == false)
@@ -122,7 +121,7 @@ namespace ProjectAsteroid
 
             if (moveRight)
             {
-                rigidbody.AddForce(rigidbody.transform.right * airControl, ForceMode.Impulse);
+                rigidbody.AddForce(rigidbody.transform.right * airControl * Time.deltaTime, ForceMode.Impulse);
             }
 
             else if (moveRight == false)

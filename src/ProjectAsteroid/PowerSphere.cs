@@ -30,6 +30,8 @@ namespace ProjectAsteroid
 
         float reloadTime = 3f;
 
+        bool reloading;
+
         // Start is called before the first frame update
         void Start()
         {
@@ -43,11 +45,11 @@ namespace ProjectAsteroid
         // Update is called once per frame
         void Update()
         {
-            // While ammo is zero a new reload coroutine starts every frame, so ammo refills about
-            // reloadTime seconds after it first reaches zero.
+            // While ammo is zero one reload coroutine runs, so ammo refills reloadTime seconds
+            // after it first reaches zero.
             if (ammo <= 0)
             {
-                StartCoroutine(Reload());
+                if (!reloading) StartCoroutine(Reload());
             }
 
             else
@@ -73,10 +75,10 @@ namespace ProjectAsteroid
 
         IEnumerator Reload()
         {
-
+            reloading = true;
             yield return new WaitForSeconds(reloadTime);
             ammo = maxAmmo;
-
+            reloading = false;
         }
     }
 }
