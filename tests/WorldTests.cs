@@ -162,7 +162,7 @@ namespace ProjectAsteroid.Tests
             SceneManager.Register(0, () => new GameObject("Reloaded") { tag = "Respawn" });
             Add<DeathZone>(Box("DeathZone", Vector3.zero, new Vector3(10, 1, 10)));
             var player = Target();
-            Add<Rigidbody>(player);
+            player.GetComponent<Rigidbody>().useGravity = true;
             player.transform.position = new Vector3(0, 3, 0);
             Run(60);
             Assert.Null(GameObject.FindGameObjectWithTag("Player"));
