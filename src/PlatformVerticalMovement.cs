@@ -8,7 +8,7 @@ public class PlatformVerticalMovement : MonoBehaviour
     [SerializeField]
     private float platformVerticalDistance;
 
-    bool moveDown;
+    bool moveUp;
 
     // Start is called before the first frame update
     void Start()
@@ -22,17 +22,15 @@ public class PlatformVerticalMovement : MonoBehaviour
         // Bounds are world y positions around zero, not offsets from the start point.
         if (transform.position.y > platformVerticalDistance)
         {
-            moveDown = false;
+            moveUp = false;
         }
 
         if (transform.position.y < -platformVerticalDistance)
         {
-            moveDown = true;
+            moveUp = true;
         }
 
-        // When moveDown is true y increases, so the flag name is the reverse of the direction
-        // moved.
-        if(moveDown)
+        if(moveUp)
             transform.position = new Vector3(transform.position.x, transform.position.y + platformSpeed * Time.deltaTime, transform.position.z);
         else
             transform.position = new Vector3(transform.position.x, transform.position.y - platformSpeed * Time.deltaTime, transform.position.z);
