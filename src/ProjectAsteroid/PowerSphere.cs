@@ -26,7 +26,7 @@ namespace ProjectAsteroid
         /// </summary>
         float firerate = 0.4f;
 
-        float nextFireRate = 0f;
+        float nextFireTime = 0f;
 
         float reloadTime = 3f;
 
@@ -59,9 +59,9 @@ namespace ProjectAsteroid
 
                 // Time.time is compared with the next allowed time; the first shot is possible as
                 // soon as time passes zero.
-                if (Time.time > nextFireRate)
+                if (Time.time > nextFireTime)
                 {
-                    nextFireRate = Time.time + firerate;
+                    nextFireTime = Time.time + firerate;
 
                     // A max step of 180 degrees always reaches the target rotation, so the shot
                     // takes the target's rotation.
