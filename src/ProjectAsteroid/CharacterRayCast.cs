@@ -351,9 +351,7 @@ namespace ProjectAsteroid
         {
             // Spheres are created at world positions without a parent; callers parent them
             // afterwards.
-            GameObject sphere = Instantiate(raycastEdgeSphere, spherePostion, Quaternion.identity);
-
-            return sphere;
+            return Instantiate(raycastEdgeSphere, spherePostion, Quaternion.identity);
         }
 
     }

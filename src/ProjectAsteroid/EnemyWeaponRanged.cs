@@ -22,7 +22,7 @@ namespace ProjectAsteroid
             // shot.
             if (enemyActionsData.EnemyShoot == true)
             {
-                GameObject clone = Instantiate(projectile, transform.position, Quaternion.identity);
+                Instantiate(projectile, transform.position, Quaternion.identity);
                 enemyActionsData.EnemyShoot = false;
             }
         }
