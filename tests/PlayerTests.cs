@@ -5,7 +5,7 @@ using Xunit;
 
 namespace ProjectAsteroid.Tests
 {
-    /// <summary>Jobs 1 to 13 of shared/JOBS.md: the player.</summary>
+    /// <summary>The player.</summary>
     public class PlayerTests : SceneTest
     {
         readonly CharacterActionsData actions = Asset<CharacterActionsData>(("groundDistance", 0.3f), ("ceilingDistance", 0.5f),

@@ -8,7 +8,7 @@ using Object = UnityEngine.Object;
 
 namespace ProjectAsteroid.Tests
 {
-    /// <summary>Jobs 14 to 19 of shared/JOBS.md: the enemies and the world.</summary>
+    /// <summary>The enemies and the world.</summary>
     public class WorldTests : SceneTest
     {
         readonly CharacterStats stats = Asset<CharacterStats>(("health", 100));
